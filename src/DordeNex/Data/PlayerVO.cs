@@ -1,0 +1,25 @@
+namespace DordeNex.Data
+{
+    public class PlayerVO
+    {
+        public Appearance CurAppearance;
+        public PotionState CurPotionState;
+        public MagicState CurMagicState;
+        public bool DrinkTwoPoison;
+        public bool IsInRacing;
+        public bool IsWinRacing;
+
+        /// <summary>
+        /// Resets to a human with no potion or magic effect and no race state.
+        /// </summary>
+        public void Init()
+        {
+            CurAppearance = Appearance.Human;
+            CurPotionState = PotionState.NONE;
+            CurMagicState = MagicState.NONE;
+            DrinkTwoPoison = false;
+            IsInRacing = false;
+            IsWinRacing = false;
+        }
+    }
+}

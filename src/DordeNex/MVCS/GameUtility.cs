@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace DordeNex.MVCS
+{
+    public class GameUtility
+    {
+        
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DragonBones;
+
+public class ImprintWitch : MonoBehaviour
+{
+	private UnityArmatureComponent armature;
+    public Vector3 showPos;
+    public Vector3 hidePos;
+    
+    // Start is called before the first frame update
+    void Start()
+    {
+		armature = GetComponent<UnityArmatureComponent>();
+    }
+
+    /// <summary>
+    /// Moves the witch to showPos for 3 seconds and plays "play" twice.
+    /// </summary>
+    public void Imprint(){
+        StartCoroutine(StopIE());
+        armature.animation.Play("play", 2);
+    }
+
+    IEnumerator StopIE(){
+        transform.position = showPos;
+        yield return new WaitForSeconds(3);
+        // Overlapping calls each start a timer, and the first timer to end hides her.
+        transform.position = hidePos;
+    }
+
+    public void Hide(){
+        transform.position = hidePos;
+    }
+}
