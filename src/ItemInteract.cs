@@ -68,3 +68,11 @@ public class ItemInteract : InteractBase
         GetItem.Dispatch(Type, ItemId);
     }
 }
+
+public enum ItemType
+{
+    Clue,
+    Diary,
+    Potion,
+    Item,
+}

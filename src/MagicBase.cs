@@ -11,3 +11,7 @@ public abstract class MagicBase : MonoBehaviour
     public abstract void MagicFuncToPlayer(Recipient_Player player);
     public abstract void MagicFuncToItem(PotionRecipient_item item);
 }
+
+public enum MagicType
+{
+}

@@ -90,3 +90,10 @@ public class MagicPoint : MonoBehaviour, IPointerEnterHandler
         }
     }
 }
+
+public enum MagicPointState
+{
+    Sleep,
+    StandBy,
+    Active,
+}

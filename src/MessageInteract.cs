@@ -60,3 +60,9 @@ public class MessageInteract : InteractBase
         return ret;
     }
 }
+
+public enum AfterMsgInfoInteract
+{
+    NONE,
+    BONE,
+}

@@ -447,3 +447,19 @@ public class NPCInteract : InteractBase
         }
     } 
 }
+
+public enum SpecialTag
+{
+    NONE,
+    WinRacing,
+    LoseRacing,
+    AfterWinRacing,
+}
+
+public enum EndEvent
+{
+    NONE,
+    Destroy,
+    Cancel,
+    StartRacing,
+}

@@ -213,3 +213,11 @@ public class NoteBookWindow : WindowBase
         BottomMgr.BM.buList["NoteBook"].transform.parent.SetParent(BottomMgr.BM.recycleFolder);
     }
 }
+
+public enum TabType
+{
+    Clue,
+    Note,
+    HandBook,
+    Recipe,
+}

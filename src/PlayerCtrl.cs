@@ -399,3 +399,28 @@ public class PlayerCtrl : MonoBehaviour, ISignalReciver
         }
     }
 }
+
+/// <summary>
+/// The witch is the human form, so Human names the same value.
+/// </summary>
+public enum Form
+{
+    Witch,
+    Flower,
+    Unicorn,
+    Bookcase,
+    Human = Witch,
+}
+
+public enum MoveState
+{
+    Idle,
+    Walk,
+    Run,
+}
+
+public enum MoveDir
+{
+    Right,
+    Left,
+}

@@ -12,3 +12,7 @@ public abstract class PotionBase : MonoBehaviour
     public abstract void PotionFuncToPlayer(Recipient_Player player);
     public abstract void PotionFuncToItem(PotionRecipient_item item);
 }
+
+public enum PotionType
+{
+}

@@ -58,3 +58,8 @@ public class SignalPoster : MonoBehaviour
         signalList[signalName] += func;
     }
 }
+
+public interface ISignalReciver
+{
+    void SignalRecive();
+}

@@ -113,3 +113,10 @@ public class WindowsManager : MonoBehaviour, ISignalReciver
         });
     }
 }
+
+public enum WindowType
+{
+    Attention,
+    Resident,
+    World,
+}

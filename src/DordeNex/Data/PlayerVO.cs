@@ -22,4 +22,26 @@ namespace DordeNex.Data
             IsWinRacing = false;
         }
     }
+
+    public enum Appearance
+    {
+        Human,
+        Bookcase,
+        Horse,
+        Flower,
+    }
+
+    public enum PotionState
+    {
+        NONE,
+        Mimicry,
+        Sight,
+    }
+
+    public enum MagicState
+    {
+        NONE,
+        TimeStop,
+        TimeImprint,
+    }
 }

@@ -1,7 +1,6 @@
 using System.Collections;
 using DordeNex.Constant;
 using DordeNex.Manager;
-using DordeNex.Utility;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.UI;

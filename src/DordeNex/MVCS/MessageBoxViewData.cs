@@ -21,4 +21,10 @@ namespace DordeNex.MVCS
         public delegate void CancelCall();
 
     }
+
+    public enum MessageBoxType
+    {
+        SingleBtn,
+        DoubleBtn,
+    }
 }

@@ -92,3 +92,10 @@ namespace DordeNex.MVCS
         }
     }
 }
+
+namespace DordeNex.Constant
+{
+    public enum UIName
+    {
+    }
+}

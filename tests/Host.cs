@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the example host as a player would, in a fresh data folder, and keeps what it prints.
+/// </summary>
+public class Host : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    public readonly string DataPath = Path.Combine(Path.GetTempPath(), "witch-tests", Guid.NewGuid().ToString("N"));
+
+    public Host()
+    {
+        Console.SetOut(output);
+        Program.Start(DataPath);
+    }
+
+    /// <summary>Loads RoomMap straight away (as NewGame does with a save) and lets it start.</summary>
+    public Host InRoomMap()
+    {
+        SceneManager.LoadScene("RoomMap");
+        Program.Frames(2);
+        return this;
+    }
+
+    public Host Do(params string[] lines)
+    {
+        foreach (var line in lines) Program.Run(line);
+        return this;
+    }
+
+    /// <summary>What was printed since the last call.</summary>
+    public string Output()
+    {
+        var text = output.ToString();
+        output.GetStringBuilder().Clear();
+        return text;
+    }
+
+    public static GameObject Find(string path) => GameObject.Find(path);
+
+    /// <summary>Puts the player on an object, as walking there would, and lets the trigger fire.</summary>
+    public Host StandAt(string path)
+    {
+        PlayerCtrl.Instance.transform.position = Find(path).transform.position;
+        Program.Frames(2);
+        return this;
+    }
+
+    /// <summary>Two taps on the joystick ball within the double-tap time.</summary>
+    public Host DoubleTap() => Do("down Joystick", "frames 2", "down Joystick", "frames 1");
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        try { Directory.Delete(DataPath, true); } catch (IOException) { }
+    }
+}
