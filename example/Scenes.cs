@@ -613,11 +613,11 @@ public static class Scenes
         bedroom.notebook = noteBookItem;
         bedroom.abtainList.Add(noteBookItem);
         var startDoor = Door<StartDoor>("StartDoor", bedroom, 8);
-        Item("Clue1", bedroom, 12, ItemType.Clue, "1");
-        Item("Diary1", bedroom, 16, ItemType.Diary, "1");
-        Item("Recipe2", bedroom, 20, ItemType.Potion, "2");
-        for (int i = 1; i <= 8; i++) Item("Material" + i, bedroom, 20 + 4 * i, ItemType.Item, i.ToString());
-        Item("KeyItem", bedroom, 56, ItemType.Item, "201");
+        Item("PickClue", bedroom, 12, ItemType.Clue, "1");
+        Item("PickDiary", bedroom, 16, ItemType.Diary, "1");
+        Item("PickRecipe", bedroom, 20, ItemType.Potion, "2");
+        for (int i = 1; i <= 8; i++) Item("PickMaterial" + i, bedroom, 20 + 4 * i, ItemType.Item, i.ToString());
+        Item("PickKey", bedroom, 56, ItemType.Item, "201");
         var box = Interact<LockedItemBase>("LockedBox", bedroom.gameObject, 60);
         box.keyName = "Key";
         box.Type = ItemType.Clue;

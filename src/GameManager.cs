@@ -92,10 +92,16 @@ public class GameManager : Singleton<GameManager>
         Singleton<TimeManager>.Instance.StartGame();
         MaskMgr.Instance.Init();
 
-        // A restart keeps the bag and potion slots; a fresh start empties them.
+        // A restart keeps the bag and potion slots; a fresh start restores what Exit saved (null,
+        // when nothing was saved, empties them).
         if(!restart){
-        bag.SetItem(null);
-        potion.SetItem(null);
+        bag.SetItem(BaseManager<DataManager>.Instance.GetItemMaterialArray());
+        potion.SetItem(BaseManager<DataManager>.Instance.GetItemPotionArray());
+        foreach (var window in new[] { bag, potion })
+        {
+            window.itemList.ForEach(item => item.UpdateSprite());
+            window.UpdateSlotNum();
+        }
         }
     }
 

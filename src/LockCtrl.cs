@@ -40,9 +40,8 @@ public class LockCtrl : MonoBehaviour, IPointerClickHandler
 
     public virtual void OnPointerClick(PointerEventData eventData)
     {
-        // This tests that the child object exists, not that the entry is unlocked, so a locked
-        // entry also records the click.
-        if (unlock)
+        // Only a click on an unlocked entry counts.
+        if (!locked)
         {
             clicked = true;
         }

@@ -40,7 +40,7 @@ public class MagicPoint : MonoBehaviour, IPointerEnterHandler
     }
 
     /// <summary>
-    /// Runs Exit then Enter but never sets curState, so curState stays at its starting value.
+    /// Runs Exit then Enter and records the new state.
     /// </summary>
     public void ChangeState(MagicPointState nextState)
     {
@@ -50,6 +50,7 @@ public class MagicPoint : MonoBehaviour, IPointerEnterHandler
         }
 
         fsm[curState].Exit();
+        curState = nextState;
         fsm[nextState].Enter();
     }
 

@@ -11,7 +11,9 @@ public class NoteCtrl : LockCtrl
     public override void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
     {
         base.OnPointerClick(eventData);
-        // This switches the notebook to the content page even when the entry is still locked.
+        // A locked entry shows nothing.
+        if (locked)
+            return;
         mainWindow.isContent = true;
         mainWindow.contentPage.SetContent(content);
     }

@@ -17,10 +17,9 @@ public class RefineSlot : SlotItemBase
     public void PopItem()
     {
         if (itemInfo == null) return;
-        // The return value of AddItem is ignored, so the slot is cleared even if the bag had no
-        // room.
-        refineWindow.bag.AddItem(itemInfo);
-        Discard();
+        // The item stays in the slot when the bag has no room.
+        if (refineWindow.bag.AddItem(itemInfo))
+            Discard();
     }
 
     protected override void Start()

@@ -25,15 +25,13 @@ public class TabCtrl : MonoBehaviour ,IPointerClickHandler
     /// </summary>
     private void ChangeTab()
     {
-        // Runs every frame while the window is open, so the selected tab plays the click sound on
-        // every frame.
+        // Runs every frame while the window is open; the click sound plays on a change of tab.
         if (mainWindow.curTab != tab)
         {
             Unselect();
             return;
         }
         Select();
-        AudioManager.Instance.PlayEffect("UI点击", 0.5f, false);
     }
 	// Update is called once per frame
 	void Update ()
@@ -49,6 +47,8 @@ public class TabCtrl : MonoBehaviour ,IPointerClickHandler
         // Tabs cannot be changed while an entry's content is shown.
         if (!mainWindow.isContent)
         {
+            if (mainWindow.curTab != tab)
+                AudioManager.Instance.PlayEffect("UI点击", 0.5f, false);
             mainWindow.curTab = tab;
         }
     }

@@ -21,11 +21,12 @@ public class Host : IDisposable
         Program.Start(DataPath);
     }
 
-    /// <summary>Loads RoomMap straight away (as NewGame does with a save) and lets it start.</summary>
+    /// <summary>Loads RoomMap (as NewGame does with a save), closes the first-launch hint and waits out the intro.</summary>
     public Host InRoomMap()
     {
         SceneManager.LoadScene("RoomMap");
-        Program.Frames(2);
+        Do("wait 1.5", "click Confirm", "wait 1");
+        Output();
         return this;
     }
 
@@ -45,6 +46,10 @@ public class Host : IDisposable
 
     public static GameObject Find(string path) => GameObject.Find(path);
 
+    public static T Get<T>(string path) => Find(path).GetComponent<T>();
+
+    public static T Window<T>(string name) => WindowsManager.WM.windowList[name].GetComponent<T>();
+
     /// <summary>Puts the player on an object, as walking there would, and lets the trigger fire.</summary>
     public Host StandAt(string path)
     {
@@ -55,6 +60,14 @@ public class Host : IDisposable
 
     /// <summary>Two taps on the joystick ball within the double-tap time.</summary>
     public Host DoubleTap() => Do("down Joystick", "frames 2", "down Joystick", "frames 1");
+
+    /// <summary>Starts the program again on the same data folder.</summary>
+    public Host Relaunch()
+    {
+        Program.Start(DataPath);
+        Output();
+        return this;
+    }
 
     public void Dispose()
     {
