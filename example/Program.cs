@@ -13,6 +13,8 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     public const float FrameLength = 1f / 30f;
+    static string dragPath;
+    static GameObject dragObject;
 
     public static void Main(string[] args)
     {
@@ -80,8 +82,11 @@ public static class Program
     /// <summary>One pointer event on the object at path, at its position.</summary>
     public static bool Pointer(string kind, string path, string target = null)
     {
-        var go = GameObject.Find(path);
+        // As Unity's event system does, a drag keeps going to the object it began on, wherever it moves.
+        var go = (kind == "drag" || kind == "enddrag") && path == dragPath ? dragObject : GameObject.Find(path);
         if (go == null) return false;
+        if (kind == "begindrag") (dragPath, dragObject) = (path, go);
+        if (kind == "enddrag") dragPath = null;
         var data = new PointerEventData(null) { position = go.transform.position, pointerEnter = target == null ? null : GameObject.Find(target) };
         switch (kind)
         {

@@ -30,6 +30,7 @@ namespace DordeNex.MVCS
             // Stops any fade still running so reopening while a box is fading in or out restarts
             // cleanly from alpha 0.
             this.StopCoroutine("ShowMessageBox");
+            this.StopCoroutine("HideMessageBox");
             this.StartCoroutine("ShowMessageBox");
         }
 
