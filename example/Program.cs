@@ -131,7 +131,7 @@ public static class Program
         var image = go.GetComponent<Image>();
         if (image != null && image.enabled) line += $" image={image.sprite?.name ?? "-"} alpha={image.color.a:0.##}";
         var armature = go.GetComponent<DragonBones.UnityArmatureComponent>();
-        if (armature != null && armature.animation.lastState != null) line += " anim=" + armature.animation.lastState.name;
+        if (armature != null && armature.animation.lastState != null) line += " anim=" + armature.animation.lastState.name + (armature.animation.isPlaying ? "" : " (stopped)");
         Console.WriteLine(line);
         for (int i = 0; i < go.transform.childCount; i++) Print(go.transform.GetChild(i).gameObject, depth + 1);
     }

@@ -331,12 +331,13 @@ public class PlayerCtrl : MonoBehaviour, ISignalReciver
         float t = 0;
         while(t < duration)
         {
+            // Waits a frame first, so the buff set by the same mimicry signal is on before it is read.
+            yield return 0;
             t += Time.deltaTime;
             if (!RoomMgr.Instance.buffList[1])
             {
                 break;
             }
-            yield return 0;
         }
         ChangeForm(true);
     }
