@@ -50,6 +50,12 @@ public class Host : IDisposable
 
     public static T Window<T>(string name) => WindowsManager.WM.windowList[name].GetComponent<T>();
 
+    /// <summary>The floating prompt's text.</summary>
+    public static string Float() => Get<UnityEngine.UI.Text>("FloatPrompt/Text").text;
+
+    /// <summary>The current animation of the armature at path.</summary>
+    public static string Anim(string path) => Get<DragonBones.UnityArmatureComponent>(path).animation.lastState.name;
+
     /// <summary>Puts the player on an object, as walking there would, and lets the trigger fire.</summary>
     public Host StandAt(string path)
     {

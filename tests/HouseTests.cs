@@ -7,10 +7,6 @@ using Xunit;
 /// <summary>Jobs in the house: moving, interacting, picking up, doors, locked things, messages, bag and potions.</summary>
 public class HouseTests
 {
-    static string Float() => Host.Get<Text>("FloatPrompt/Text").text;
-
-    static string Anim(string path) => Host.Get<UnityArmatureComponent>(path).animation.lastState.name;
-
     [Fact]
     public void TheStickRunsOrWalksFacingItsWayAndTheCameraFollowsAndZooms()
     {
@@ -21,7 +17,7 @@ public class HouseTests
         Assert.InRange(player.transform.position.x, 4.5f, 5.1f);
         Assert.True(player.transform.localScale.x > 0);
         Assert.Equal(MoveState.Run, player.moveState);
-        Assert.Equal("walk", Anim("Player/Witch"));
+        Assert.Equal("walk", Host.Anim("Player/Witch"));
         Assert.InRange(camera.transform.position.x, player.transform.position.x - 0.3f, player.transform.position.x);
         Assert.True(camera.orthographicSize > 5.5f);
 
@@ -31,7 +27,7 @@ public class HouseTests
         Assert.True(player.transform.localScale.x < 0);
 
         host.Do("stick 0 0", "wait 1");
-        Assert.Equal("idle", Anim("Player/Witch"));
+        Assert.Equal("idle", Host.Anim("Player/Witch"));
         Assert.Equal(5, camera.orthographicSize, 2);
     }
 
@@ -40,13 +36,13 @@ public class HouseTests
     {
         using var host = new Host().InRoomMap();
         host.StandAt("PickClue");
-        Assert.Equal("Switch_1", Anim("JoystickArmature"));
+        Assert.Equal("Switch_1", Host.Anim("JoystickArmature"));
         host.Do("down Joystick", "wait 0.5", "down Joystick", "wait 0.5");
         Assert.DoesNotContain("Get item", host.Output());
         host.DoubleTap();
         Assert.Contains("Get item Clue - 1", host.Output());
         host.StandAt("Clock").Do("wait 1", "stick 1 0", "wait 0.5", "stick 0 0");
-        Assert.Equal("normal", Anim("JoystickArmature"));
+        Assert.Equal("normal", Host.Anim("JoystickArmature"));
     }
 
     [Fact]
@@ -57,7 +53,7 @@ public class HouseTests
         Assert.Equal("获得配方", Host.Get<Text>("AbtainPrompt/Text").text);
         Assert.False(Host.Window<NoteBookWindow>("NoteBook").pages[TabType.Recipe].notes[1].locked);
         host.DoubleTap().Do("wait 0.3");
-        Assert.Equal("什么都没有", Float());
+        Assert.Equal("什么都没有", Host.Float());
 
         host.StandAt("PickMaterial2").DoubleTap().Do("wait 0.5");
         Assert.Equal("获得Material2", Host.Get<Text>("ItemAbtainPrompt/Text").text);
@@ -70,7 +66,7 @@ public class HouseTests
         var bag = Host.Window<PotionBagSlotWindow>("Bag");
         for (int i = 3; i <= 7; i++) bag.AddItem(InfoMap.Instance.GetMaterial(i));
         host.StandAt("PickMaterial8").DoubleTap().Do("wait 0.3");
-        Assert.Equal("背包满了", Float());
+        Assert.Equal("背包满了", Host.Float());
         Assert.True(Host.Get<ItemInteract>("PickMaterial8").canInteract);
     }
 
@@ -79,7 +75,7 @@ public class HouseTests
     {
         using var host = new Host().InRoomMap();
         host.StandAt("StartDoor").DoubleTap().Do("wait 0.3");
-        Assert.Equal("你感受到一股强大的阻力", Float());
+        Assert.Equal("你感受到一股强大的阻力", Host.Float());
         host.StandAt("NoteBookItem").DoubleTap().Do("wait 1").StandAt("StartDoor").DoubleTap().Do("wait 0.3");
         Assert.True(Host.Get<Image>("TransitionMask").color.a > 0);
         host.Do("wait 3");
@@ -90,10 +86,10 @@ public class HouseTests
         Assert.Contains("1", DataManager.Instance.GetDiaryTalkRecord());
 
         host.StandAt("CellarDoor").DoubleTap().Do("wait 0.3");
-        Assert.Equal("门锁住了...", Float());
+        Assert.Equal("门锁住了...", Host.Float());
         Host.Window<PotionBagSlotWindow>("Bag").AddItem(InfoMap.Instance.GetMaterial(201));
         host.DoubleTap().Do("wait 0.3");
-        Assert.Equal("门已解锁", Float());
+        Assert.Equal("门已解锁", Host.Float());
         host.Do("wait 1");
         Assert.Equal(4, RoomMgr.Instance.curRoom.id);
 
@@ -111,13 +107,13 @@ public class HouseTests
     {
         using var host = new Host().InRoomMap();
         host.StandAt("Clock").DoubleTap().Do("wait 0.1");
-        Assert.Equal("6 min", Float());
+        Assert.Equal("6 min", Host.Float());
         host.StandAt("LockedBox").DoubleTap().Do("wait 0.1");
-        Assert.Equal("盒子锁住了...", Float());
+        Assert.Equal("盒子锁住了...", Host.Float());
         var bag = Host.Window<PotionBagSlotWindow>("Bag");
         bag.AddItem(InfoMap.Instance.GetMaterial(201));
         host.DoubleTap().Do("wait 0.1");
-        Assert.Equal("盒子已解锁", Float());
+        Assert.Equal("盒子已解锁", Host.Float());
         Assert.Contains("Get item Clue - 2", host.Output());
 
         host.StandAt("Altar").DoubleTap().Do("wait 0.1");
@@ -126,7 +122,7 @@ public class HouseTests
         Assert.Equal("Material5", bag.itemList[1].itemInfo.itemName);
         for (int i = 0; i < 4; i++) bag.AddItem(InfoMap.Instance.GetMaterial(1));
         host.Do("wait 1").DoubleTap().Do("wait 0.1");
-        Assert.Equal("背包满了", Float());
+        Assert.Equal("背包满了", Host.Float());
         Assert.Equal(3, PlayerCtrl.Instance.life);
 
         host.StandAt("CostHealth").DoubleTap().Do("wait 1");
@@ -201,9 +197,9 @@ public class HouseTests
         potion.AddItem(InfoMap.Instance.fakePotion);
         potion.AddItem(InfoMap.Instance.GetPotion(101));
         host.Do("click Potion/Slot0/Item", "frames 1");
-        Assert.Equal("没有效果......", Float());
+        Assert.Equal("没有效果......", Host.Float());
         host.Do("click Potion/Slot1/Item", "frames 1");
-        Assert.Equal("附近没有可以拟态的东西", Float());
+        Assert.Equal("附近没有可以拟态的东西", Host.Float());
         Assert.Equal(Form.Witch, PlayerCtrl.Instance.curFormID);
 
         potion.AddItem(InfoMap.Instance.GetPotion(101));
@@ -211,7 +207,7 @@ public class HouseTests
         host.Do("click PotionButton", "wait 0.5", "click Potion/Slot0/Item", "frames 2");
         Assert.Equal(Form.Bookcase, PlayerCtrl.Instance.curFormID);
         host.Do("click BagButton", "frames 1");
-        Assert.Equal("变身状态无法打开物品栏", Float());
+        Assert.Equal("变身状态无法打开物品栏", Host.Float());
         host.Do("wait 10");
         Assert.Equal(Form.Witch, PlayerCtrl.Instance.curFormID);
     }

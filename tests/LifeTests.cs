@@ -8,10 +8,6 @@ using Xunit;
 /// <summary>Jobs of time, life and the save: clock, health, death and restart, win, menu, save data, public calls.</summary>
 public class LifeTests
 {
-    static string Float() => Host.Get<Text>("FloatPrompt/Text").text;
-
-    static string Anim(string path) => Host.Get<UnityArmatureComponent>(path).animation.lastState.name;
-
     static void Use(Host host, int potion)
     {
         Host.Window<PotionBagSlotWindow>("Potion").AddItem(InfoMap.Instance.GetPotion(potion));
@@ -40,7 +36,7 @@ public class LifeTests
         Assert.NotEqual("", Host.Get<Text>("Dialog/Text").text);
         Assert.Contains(Host.Get<Text>("Dialog/Text").text, "等等，你感受到了吗？这样的震动是什么意思？有没有闻到奇怪的味道？咦，没有鼻子的好像是我吧？你的家还真是“别致”呢。");
         Assert.NotEqual(1630, door.position.x);
-        Assert.Contains("B", Anim("Spore1") + Anim("Spore2") + Anim("Spore3"));
+        Assert.Contains("B", Host.Anim("Spore1") + Host.Anim("Spore2") + Host.Anim("Spore3"));
 
         host.Do("wait 120");
         Assert.True(Host.Get<Image>("PoisonMask").enabled);
@@ -57,12 +53,12 @@ public class LifeTests
         using var host = new Host().InRoomMap();
         host.StandAt("NoteBookItem").DoubleTap().Do("wait 3");
         Use(host, 103);
-        Assert.Equal("hurt", Anim("Heart3"));
-        Assert.Equal("hurt", Anim("Heart2"));
+        Assert.Equal("hurt", Host.Anim("Heart3"));
+        Assert.Equal("hurt", Host.Anim("Heart2"));
         host.Do("wait 0.3");
         Assert.True(Host.Get<Image>("Shadow").color.r > 0.2f);
         Use(host, 104);
-        Assert.Equal("regen", Anim("Heart2"));
+        Assert.Equal("regen", Host.Anim("Heart2"));
         Assert.Equal(4, PlayerCtrl.Instance.life);
         host.StandAt("CostHealth").Do("wait 3");
         for (int i = 0; i < 3; i++) host.DoubleTap().Do("wait 1");
@@ -79,7 +75,7 @@ public class LifeTests
         using var host = new Host().InRoomMap();
         Host.Window<PotionBagSlotWindow>("Bag").AddItem(InfoMap.Instance.GetMaterial(2));
         host.Do("stick 1 0", "wait 2", "click BagButton", "wait 0.5", "key X", "frames 1");
-        Assert.Equal("dead", Anim("Player/Witch"));
+        Assert.Equal("dead", Host.Anim("Player/Witch"));
         Assert.Equal(0, JoystickMgr.Instance.joystick.Horizontal);
         Assert.False(Host.Window<PotionBagSlotWindow>("Bag").open && Host.Find("Bag").transform.position.y == -300);
         host.Do("wait 2.1");
@@ -105,14 +101,14 @@ public class LifeTests
         RoomMgr.Instance.ChangeRoom(0, 8);
         host.Do("wait 299").StandAt("Star");
         host.Do("begindrag WandButton", "enter Points/Start", "enter Points/Node1", "enter Points/Node4", "enter Points/Node6", "enddrag WandButton", "frames 1");
-        Assert.Equal("核心之门已开启", Float());
+        Assert.Equal("核心之门已开启", Host.Float());
         host.Do("wait 1.5").DoubleTap().Do("frames 1");
-        Assert.Equal("你还不够资格", Float());
+        Assert.Equal("你还不够资格", Host.Float());
         Use(host, 103);
         Use(host, 104);
         Use(host, 103);
         host.Do("wait 1.5").DoubleTap().Do("frames 1");
-        Assert.Equal("香柏树接受了你", Float());
+        Assert.Equal("香柏树接受了你", Host.Float());
         Assert.False(WindowsManager.WM.ctrlAllow);
         host.Do("wait 3");
         Assert.True(Host.Get<Image>("EndImage").color.a > 0.4f);

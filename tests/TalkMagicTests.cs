@@ -6,10 +6,6 @@ using Xunit;
 /// <summary>Jobs with NPCs, the cauldron, magic and the notebook.</summary>
 public class TalkMagicTests
 {
-    static string Float() => Host.Get<Text>("FloatPrompt/Text").text;
-
-    static UnityArmatureComponent Armature(string path) => Host.Get<UnityArmatureComponent>(path);
-
     static void Fill(string window, params int[] ids)
     {
         var slots = Host.Window<PotionBagSlotWindow>(window);
@@ -35,7 +31,7 @@ public class TalkMagicTests
         host.DoubleTap().Do("wait 0.5");
         Assert.Contains("Ghost hurts you", host.Output());
         Assert.Equal(3, PlayerCtrl.Instance.life);
-        Assert.Equal("hit", Armature("Ghost").animation.lastState.name);
+        Assert.Equal("hit", Host.Anim("Ghost"));
         host.Do("wait 4").DoubleTap().Do("wait 4").DoubleTap().Do("wait 4");
         var last = host.Output();
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(last, "Ghost last line").Count);
@@ -46,8 +42,8 @@ public class TalkMagicTests
         Assert.Null(Host.Find("Cat"));
 
         host.StandAt("Crow/Interact").DoubleTap().Do("wait 0.5");
-        Assert.Equal("飞太快了，抓不住。", Float());
-        Assert.Equal("dead", Armature("Crow").animation.lastState.name);
+        Assert.Equal("飞太快了，抓不住。", Host.Float());
+        Assert.Equal("dead", Host.Anim("Crow"));
         Assert.False(Host.Get<UnityEngine.Collider2D>("Crow/Interact").enabled);
     }
 
@@ -78,7 +74,7 @@ public class TalkMagicTests
         host.Do("click Refine/Slot2/Item");
         Assert.Equal("Material2", Host.Window<PotionBagSlotWindow>("Bag").itemList[0].itemInfo.itemName);
         host.Do("begindrag Bag/Slot0/Item", "enddrag Bag/Slot0/Item Refine/Slot2/Item", "frames 1");
-        Assert.Equal("Switch_1", Armature("JoystickArmature").animation.lastState.name);
+        Assert.Equal("Switch_1", Host.Anim("JoystickArmature"));
 
         host.DoubleTap().Do("wait 5");
         Assert.Contains("[audio] play 炼药", host.Output());
@@ -99,20 +95,20 @@ public class TalkMagicTests
         Assert.Contains("magic:TimeStopper", cast);
         Assert.Contains("Stop time With Command", cast);
         Assert.Contains("[audio] play 魔杖", cast);
-        Assert.False(Armature("Ghost").animation.isPlaying);
+        Assert.False(Host.Get<UnityArmatureComponent>("Ghost").animation.isPlaying);
         Assert.Equal(3, PlayerCtrl.Instance.life);
         host.Do("wait 5.1");
         Assert.Contains("Resume time With Command", host.Output());
-        Assert.True(Armature("Ghost").animation.isPlaying);
+        Assert.True(Host.Get<UnityArmatureComponent>("Ghost").animation.isPlaying);
 
         host.Do("begindrag WandButton", "enter Points/Start", "enter Points/Node4", "enter Points/Node5", "enter Points/Node6", "enddrag WandButton", "frames 2");
         Assert.Equal(1, Host.Find("ImprintWitch").transform.position.y);
         Assert.Equal(2, PlayerCtrl.Instance.life);
         host.Do("click WandButton", "frames 1");
-        Assert.Equal("效果已清除", Float());
+        Assert.Equal("效果已清除", Host.Float());
 
         host.Do("wait 3", "begindrag WandButton", "enter Points/Start", "enter Points/Node4", "enddrag WandButton", "frames 1");
-        Assert.Equal("什么都没发生", Float());
+        Assert.Equal("什么都没发生", Host.Float());
         Assert.Equal(0, PlayerCtrl.Instance.life);
     }
 
@@ -123,7 +119,7 @@ public class TalkMagicTests
         host.Do("enter P0", "enter P2", "enter P1", "frames 1");
         Assert.Equal(MagicPointState.Sleep, Host.Get<MagicPoint>("P1").curState);
         host.Do("enter Final", "frames 1");
-        Assert.Equal("Final point", Float());
+        Assert.Equal("Final point", Host.Float());
     }
 
     [Fact]

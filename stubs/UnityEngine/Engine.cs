@@ -335,7 +335,6 @@ namespace UnityEngine
             if (parent != null) copy.transform.SetParent(parent);
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localScale = original.transform.localScale;
-            copy.transform.rotation = original.transform.rotation;
             if (rect != null) ((RectTransform)copy.transform).sizeDelta = rect.sizeDelta;
             foreach (var c in original.components)
             {

@@ -35,17 +35,11 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            var go = original as GameObject ?? ((Component)original).gameObject;
+            var go = original as GameObject ?? ((Component)(Object)original).gameObject;
             var copy = Engine.Copy(go, null);
             copy.transform.position = position;
             copy.SetActive(go.activeSelf);
-            if (original is GameObject) return copy;
-            return copy.GetComponent(original.GetType());
+            return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
         }
 
         public static void Destroy(Object obj)
@@ -247,7 +241,6 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion rotation = Quaternion.identity;
 
         public Vector3 position
         {

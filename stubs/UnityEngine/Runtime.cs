@@ -146,8 +146,6 @@ namespace UnityEngine
         float elapsed;
         bool ended;
 
-        public string currentState => current?.name;
-
         public void Play(string stateName) => Enter(stateName);
 
         public void SetTrigger(string name) => Enter(name);
