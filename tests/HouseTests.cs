@@ -208,6 +208,8 @@ public class HouseTests
         Assert.Equal(Form.Bookcase, PlayerCtrl.Instance.curFormID);
         host.Do("click BagButton", "frames 1");
         Assert.Equal("变身状态无法打开物品栏", Host.Float());
+        host.Do("begindrag WandButton", "frames 1");
+        Assert.Equal("变身状态无法施法", Host.Float());
         host.Do("wait 10");
         Assert.Equal(Form.Witch, PlayerCtrl.Instance.curFormID);
     }
