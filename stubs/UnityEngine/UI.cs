@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems: plain components
 // holding what a renderer would draw, events, and the pointer handler interfaces (no raycasting:
-// the host delivers each pointer event to the object it names).
+// the host delivers each pointer event to the object it names); and for the editor's
+// UnityEventTools, with which the host wires a scene's events as the Inspector does.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
