@@ -142,7 +142,7 @@ public static class Scenes
         var root = Root("RoomMap");
         Node("GameRoot", root).AddComponent<GameRootView>();
         Node("SignalPoster", root).AddComponent<SignalPoster>();
-        var info = BuildInfoMap(root);
+        BuildInfoMap(root);
         var prefabs = Node("Prefabs", root);
         prefabs.SetActive(false);
 
@@ -327,7 +327,7 @@ public static class Scenes
         mirrorAnimator.states.Add(new AnimatorState { name = "idle" });
         mirrorAnimator.states.Add(new AnimatorState { name = "break", length = 1, next = "idle", events = { "BrokenAudio", "Restart" } });
 
-        var player = BuildPlayer(root);
+        BuildPlayer(root);
 
         var camera = Node("Camera", root);
         camera.AddComponent<Camera>().orthographicSize = 5;
@@ -362,7 +362,7 @@ public static class Scenes
         return point;
     }
 
-    static InfoMap BuildInfoMap(GameObject root)
+    static void BuildInfoMap(GameObject root)
     {
         var info = Node("InfoMap", root).AddComponent<InfoMap>();
         for (int i = 1; i <= 8; i++)
@@ -389,7 +389,6 @@ public static class Scenes
         info.magics.Add(Magic("TimeImprint", "TimeImprint", 1, 5, 4, 5, 6));
         info.magics.Add(Magic("Enter", "Enter", 2, 0, 1, 4, 6));
         info.fakeMagic = Magic("MagicFailed", "MagicFailed", 3, 0);
-        return info;
     }
 
     static PotionInfo Potion(int id, string name, string signal, int m1, int m2, int m3)
@@ -497,7 +496,7 @@ public static class Scenes
         }
     }
 
-    static PlayerCtrl BuildPlayer(GameObject root)
+    static void BuildPlayer(GameObject root)
     {
         var go = Node("Player", root);
         go.tag = "Player";
@@ -512,7 +511,6 @@ public static class Scenes
             FormObject<Bookcase>("Bookcase", player, 0.3f, Form.Bookcase),
         };
         player.FX = Arm(Node("FX", go));
-        return player;
     }
 
     static GameObject FormObject<T>(string name, PlayerCtrl player, float rate, Form type) where T : PlayerBase
