@@ -92,6 +92,10 @@ public class InfoMap : MonoBehaviour
         return potions[i];
       }
     }
+    if (fakePotion.id == id)
+    {
+      return fakePotion;
+    }
     return null;
   }
 

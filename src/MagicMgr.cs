@@ -136,7 +136,7 @@ public class MagicMgr : WindowBase
     /// </summary>
     public void OverDraw()
     {
-        MagicInfo tmp = MatchPath();
+        MagicInfo tmp = isStart ? MatchPath() : null;
         if (tmp != null)
         {
             UseTheMagic(tmp);

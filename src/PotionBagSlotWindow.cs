@@ -97,8 +97,9 @@ public class PotionBagSlotWindow : SlotWindow
                     itemList[i].itemInfo = null;
                     continue;
                 }
-                // In the bag, ids below 100 are materials, and any id from 100 up stops the fill.
-                if (ids[i] < 100)
+                // In the bag, ids below 100 are materials and ids above 200 are keys; any other id
+                // stops the fill.
+                if (ids[i] < 100 || ids[i] > 200)
                 {
                     itemList[i].itemInfo = InfoMap.Instance.GetMaterial(ids[i]);
                 }

@@ -46,14 +46,20 @@ public class SlipTests
     public void TheSavedBagComesBackOnTheNextLaunch()
     {
         using var host = new Host().InRoomMap();
-        host.StandAt("PickMaterial3").DoubleTap().Do("wait 3", "click MenuExit", "wait 1", "click MenuOK");
+        host.StandAt("PickKey").DoubleTap().Do("wait 1.5");
+        host.StandAt("PickMaterial3").DoubleTap().Do("wait 3");
+        Host.Window<PotionBagSlotWindow>("Potion").AddItem(InfoMap.Instance.fakePotion);
+        host.Do("click MenuExit", "wait 1", "click MenuOK");
         Assert.Contains("[app] quit", host.Output());
 
         host.Relaunch().InRoomMap();
         var bag = Host.Window<PotionBagSlotWindow>("Bag");
-        Assert.Equal("Material3", bag.itemList[0].itemInfo.itemName);
-        Assert.Equal("material3", Host.Get<Image>("Bag/Slot0/Item").sprite.name);
-        Assert.Equal(5, bag.emptySlotNum);
+        Assert.Equal("Key", bag.itemList[0].itemInfo.itemName);
+        Assert.Equal("Material3", bag.itemList[1].itemInfo.itemName);
+        Assert.Equal("material3", Host.Get<Image>("Bag/Slot1/Item").sprite.name);
+        Assert.Equal(4, bag.emptySlotNum);
+        Assert.Equal("Failed", Host.Window<PotionBagSlotWindow>("Potion").itemList[0].itemInfo.itemName);
+        Assert.DoesNotContain("warning", host.Output());
     }
 
     [Fact]

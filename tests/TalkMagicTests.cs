@@ -101,6 +101,15 @@ public class TalkMagicTests
         Assert.Contains("Resume time With Command", host.Output());
         Assert.True(Host.Get<UnityArmatureComponent>("Ghost").animation.isPlaying);
 
+        // Transformed, a drag is refused and letting go casts nothing.
+        Host.Window<PotionBagSlotWindow>("Potion").AddItem(InfoMap.Instance.GetPotion(101));
+        RoomMgr.Instance.ChangeRoom(0, 3);
+        host.Do("click PotionButton", "wait 0.5", "click Potion/Slot0/Item", "frames 2", "begindrag WandButton", "enddrag WandButton", "frames 2");
+        Assert.Equal("变身状态无法施法", Host.Float());
+        Assert.DoesNotContain("Stop time", host.Output());
+        RoomMgr.Instance.ChangeRoom(3, 0);
+        host.Do("wait 10").StandAt("Imprint");
+
         host.Do("begindrag WandButton", "enter Points/Start", "enter Points/Node4", "enter Points/Node5", "enter Points/Node6", "enddrag WandButton", "frames 2");
         Assert.Equal(1, Host.Find("ImprintWitch").transform.position.y);
         Assert.Equal(2, PlayerCtrl.Instance.life);
