@@ -31,10 +31,11 @@ public class BagSlotItem:SlotItemBase
     }
     public override void OnEndDrag(PointerEventData eventData)
     {
-        // The base check runs, but its return does not stop this method, so the drop is still
-        // handled while input is locked.
+        // A drag that OnBeginDrag refused left raycasts on and has nothing to put back; a drag
+        // that input was locked during puts the icon back and drops nothing.
         base.OnEndDrag(eventData);
         if (itemInfo == null) return;
+        if (image.raycastTarget) return;
 
         // The icon is always snapped back first; a drop only moves data between slots, never the
         // slot object itself.
@@ -42,6 +43,7 @@ public class BagSlotItem:SlotItemBase
         image.raycastTarget = true;
         transform.position = initPosition;
         transform.SetParent(folder);
+        if (!WindowsManager.WM.ctrlAllow) return;
 
         // Dropping on nothing asks whether to discard the item.
         if (go == null)

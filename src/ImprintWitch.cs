@@ -19,14 +19,15 @@ public class ImprintWitch : MonoBehaviour
     /// Moves the witch to showPos for 3 seconds and plays "play" twice.
     /// </summary>
     public void Imprint(){
-        StartCoroutine(StopIE());
+        StopCoroutine("StopIE");
+        StartCoroutine("StopIE");
         armature.animation.Play("play", 2);
     }
 
     IEnumerator StopIE(){
         transform.position = showPos;
         yield return new WaitForSeconds(3);
-        // Overlapping calls each start a timer, and the first timer to end hides her.
+        // A new call restarts the timer, so she hides 3 seconds after the last one.
         transform.position = hidePos;
     }
 

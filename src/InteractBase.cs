@@ -30,9 +30,11 @@ public class InteractBase : strange.extensions.mediation.impl.View
         if(other.tag == "Player"){
             isInArea = false;
             //还原为默认
-            JoystickMgr.Instance.ChangeInteractable(false, false);
+            // An object entered since this one keeps the button.
+            if (JoystickMgr.Instance.curEvents == events)
+                JoystickMgr.Instance.ChangeInteractable(false, false);
             //移除监听的方法，防止邻近物体之间冲突
-            JoystickMgr.Instance.curEvents.RemoveAllListeners();
+            events.RemoveAllListeners();
             ExitTrigger(other);
         }
     }

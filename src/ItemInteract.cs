@@ -44,7 +44,9 @@ public class ItemInteract : InteractBase
             return;
         }
         IsInInteracting = false;
-        JoystickMgr.Instance.audioName = null;
+        // An object entered since this one keeps its sound.
+        if (JoystickMgr.Instance.curEvents == events)
+            JoystickMgr.Instance.audioName = null;
     }
 
     //用于场景回溯的初始化

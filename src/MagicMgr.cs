@@ -21,16 +21,15 @@ public class MagicMgr : WindowBase
     {
         nodes = new List<MagicNode>();
         sequence = new List<int>();
-        // Node ids are child indices; nodes[i] assumes every child has a MagicNode, or the indexes
-        // shift and go out of range.
+        // Node ids are indices in nodes; children without a MagicNode are skipped.
         for (int i = 0; i < pointFolder.childCount; i++)
         {
             MagicNode curNode;
             if ((curNode = pointFolder.GetChild(i).GetComponent<MagicNode>()) != null)
             {
                 nodes.Add(curNode);
-                nodes[i].id = i;
-                nodes[i].mgr = this;
+                curNode.id = nodes.Count - 1;
+                curNode.mgr = this;
             }
         }
     }

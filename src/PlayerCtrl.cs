@@ -137,6 +137,8 @@ public class PlayerCtrl : MonoBehaviour, ISignalReciver
     /// </summary>
     public void Dead()
     {
+        if (isDead)
+            return;
         
         Talker.Instance.SetTrigger(TalkTrigger.Dead, DataManager.Instance.GetRestartCount());
 
@@ -152,6 +154,7 @@ public class PlayerCtrl : MonoBehaviour, ISignalReciver
         CloseThePoperWindow();
         curForm.DeadAnim();
         JoystickMgr.Instance.joystick.StopPointer();
+        rb.velocity = Vector2.zero;
         StartCoroutine(DeadDelayIE());
     }
 

@@ -30,7 +30,7 @@ public class PotionBagSlotWindow : SlotWindow
     {
         base.SwitchNow(toOpen);
         // An instant switch snaps to the end position without animating.
-        transform.position = open ? targetPos : hidPos;
+        rect.anchoredPosition = open ? targetPos : hidPos;
     }
 
     protected override void Switch(bool toOpen)

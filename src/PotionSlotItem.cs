@@ -43,15 +43,16 @@ public class PotionSlotItem : SlotItemBase
 
     public override void OnEndDrag(PointerEventData eventData)
     {
-        // Unlike the bag slot, a locked input or an empty slot skips restoring raycastTarget and
-        // the parent.
-        if (!WindowsManager.WM.ctrlAllow) return;
+        // As in the bag slot, a refused drag has nothing to put back, and a locked input puts the
+        // icon back and drops nothing.
         if (itemInfo == null) return;
+        if (image.raycastTarget) return;
 
         var go = eventData.pointerEnter;
         image.raycastTarget = true;
         transform.SetParent(folder);
         transform.position = initPosition;
+        if (!WindowsManager.WM.ctrlAllow) return;
 
         if (go == null)
         {

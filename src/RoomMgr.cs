@@ -123,8 +123,8 @@ public class RoomMgr : MonoBehaviour, ISignalReciver
             case BuffType.TimeStop:
                 duration = InfoMap.Instance.GetMagic("TimeStopper").duration;
                 buffList[(int)BuffType.TimeStop] = true;
-                // If this coroutine is stopped mid-wait, the resume signal is never sent and the
-                // flag stays true until reset.
+                // InitMgr and StopAllBuff send the resume signal themselves when they stop this
+                // wait.
                 GameRootView.Instance.GetCommandSignal<StopTimeCommandSignal>().Dispatch();
                 yield return new WaitForSeconds(duration);
                 buffList[(int)BuffType.TimeStop] = false;
@@ -163,6 +163,8 @@ public class RoomMgr : MonoBehaviour, ISignalReciver
             if (item != null)
                 StopCoroutine(item);
         }
+        if (buffList[(int)BuffType.TimeStop])
+            GameRootView.Instance.GetCommandSignal<ResumeTimeCommandSignal>().Dispatch();
         
         for (int i = 0; i < buffList.Length; i++)
         {
@@ -182,6 +184,8 @@ public class RoomMgr : MonoBehaviour, ISignalReciver
             if (item != null)
                 StopCoroutine(item);
         }
+        if (buffList[(int)BuffType.TimeStop])
+            GameRootView.Instance.GetCommandSignal<ResumeTimeCommandSignal>().Dispatch();
         
         for (int i = 0; i < buffList.Length; i++)
         {

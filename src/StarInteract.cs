@@ -32,8 +32,9 @@ public class StarInteract : InteractBase
         {
             Debug.Log("Exit Trigger:" + transform.name);
             isInArea = false;
-            JoystickMgr.Instance.ChangeInteractable(false, false);
-            JoystickMgr.Instance.curEvents.RemoveAllListeners();
+            if (JoystickMgr.Instance.curEvents == events)
+                JoystickMgr.Instance.ChangeInteractable(false, false);
+            events.RemoveAllListeners();
         }
     }
 

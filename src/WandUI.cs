@@ -23,7 +23,7 @@ public class WandUI : BottomUIBase, IBeginDragHandler, IDragHandler, IEndDragHan
     /// </summary>
     void GetWindow()
     {
-        if (magicMgr == null)
+        if (magicMgr == null && WM.windowList.ContainsKey("MagicFolder"))
         {
             magicMgr = WM.windowList["MagicFolder"].GetComponent<MagicMgr>();
         }
@@ -36,7 +36,8 @@ public class WandUI : BottomUIBase, IBeginDragHandler, IDragHandler, IEndDragHan
 
     public void OnDrag(PointerEventData eventData)
     {
-        if (!WM.ctrlAllow)
+        // The wand shows only while a drag that OnBeginDrag let through is going on.
+        if (!WM.ctrlAllow || !wand.enabled)
         {
             return;
         }
@@ -116,7 +117,7 @@ public class WandUI : BottomUIBase, IBeginDragHandler, IDragHandler, IEndDragHan
     /// </summary>
     public void OnEndDrag(PointerEventData eventData)
     {
-        if (!WM.ctrlAllow)
+        if (!WM.ctrlAllow || !wand.enabled)
         {
             return;
         }

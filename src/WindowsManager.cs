@@ -68,7 +68,8 @@ public class WindowsManager : MonoBehaviour, ISignalReciver
     {
         ShowTheWindow(target);
 
-        openWindows.Add(target);
+        if (!openWindows.Contains(target))
+            openWindows.Add(target);
         openWindows.Sort(WindowBase.WindowCompare);
         return true;
     }

@@ -84,16 +84,17 @@ public class Yard : RoomBase
     }
 
     /// <summary>
-    /// Loops until a closed spore is drawn; with all entries of openArray true it never ends, and
-    /// an empty spore array throws.
+    /// Grows one closed spore drawn at random; once all are open it does nothing.
     /// </summary>
     public void GrowSpore()
     {
+        if (Array.TrueForAll(openArray, open => open)) return;
         int idx;
         do
         {
             idx = UnityEngine.Random.Range(0, spore.Length);
         } while (openArray[idx]);
+        openArray[idx] = true;
         animationQueues[idx].Play(new string[] { "AB", "B" });
     }
 
@@ -116,9 +117,9 @@ public class Yard : RoomBase
     /// </summary>
     IEnumerator FadeMask(float toAlpha)
     {
-        var delta = (poisonMask.color.a - toAlpha) / 20f;
+        var delta = (toAlpha - poisonMask.color.a) / 20f;
         ToClr.a = poisonMask.color.a;
-        while (Mathf.Abs(poisonMask.color.a - toAlpha) <= 2 * delta)
+        while (Mathf.Abs(poisonMask.color.a - toAlpha) > 2 * Mathf.Abs(delta))
         {
             ToClr.a += delta;
             poisonMask.color = ToClr;

@@ -43,6 +43,11 @@ public class HouseTests
         Assert.Contains("Get item Clue - 1", host.Output());
         host.StandAt("Clock").Do("wait 1", "stick 1 0", "wait 0.5", "stick 0 0");
         Assert.Equal("normal", Host.Anim("JoystickArmature"));
+
+        // Walking out of one object after stepping into the next leaves the next one usable.
+        Host.Find("PickMaterial2").transform.position = Host.Find("PickMaterial1").transform.position + new Vector3(2, 0, 0);
+        host.StandAt("PickMaterial1").Do("wait 1", "stick 1 0", "wait 0.4", "stick 0 0").DoubleTap();
+        Assert.Contains("Get item Item - 2", host.Output());
     }
 
     [Fact]
@@ -180,6 +185,9 @@ public class HouseTests
         Assert.Equal("确定要销毁Material1吗？", Host.Get<Text>("DiscardPrompt/Text").text);
         host.Do("click DiscardOK");
         Assert.Null(bag.itemList[1].itemInfo);
+        // A drag refused while a box locks input drops nothing when it ends.
+        host.StandAt("Letter").DoubleTap().Do("wait 1", "begindrag Bag/Slot0/Item", "click Confirm", "wait 1", "enddrag Bag/Slot0/Item", "frames 1");
+        Assert.False(Host.Window<DiscardPrompt>("DiscardPrompt").open);
 
         foreach (var id in new[] { 103, 104, 102 }) potion.AddItem(InfoMap.Instance.GetPotion(id));
         host.Do("click PotionButton", "wait 0.5");

@@ -17,6 +17,7 @@ public class LifeTests
     [Fact]
     public void TheClockShakesChangesTheMusicMovesTheDoorAndKillsAtSix()
     {
+        UnityEngine.Random.InitState(1);
         using var host = new Host().InRoomMap();
         host.StandAt("NoteBookItem").DoubleTap().Do("wait 3");
         RoomMgr.Instance.ChangeRoom(0, 8);
@@ -36,7 +37,8 @@ public class LifeTests
         Assert.NotEqual("", Host.Get<Text>("Dialog/Text").text);
         Assert.Contains(Host.Get<Text>("Dialog/Text").text, "等等，你感受到了吗？这样的震动是什么意思？有没有闻到奇怪的味道？咦，没有鼻子的好像是我吧？你的家还真是“别致”呢。");
         Assert.NotEqual(1630, door.position.x);
-        Assert.Contains("B", Host.Anim("Spore1") + Host.Anim("Spore2") + Host.Anim("Spore3"));
+        // One spore grows at each of minutes 0 and 1 and at the entry, each a different one.
+        Assert.Equal("BBB", Host.Anim("Spore1") + Host.Anim("Spore2") + Host.Anim("Spore3"));
 
         host.Do("wait 120");
         Assert.True(Host.Get<Image>("PoisonMask").enabled);
@@ -92,6 +94,16 @@ public class LifeTests
         Assert.False(PlayerCtrl.Instance.isDead);
         Assert.Null(Host.Window<PotionBagSlotWindow>("Bag").itemList[0].itemInfo);
         Assert.Equal(0, DordeNex.Manager.TimeManager.Instance.NowSec());
+
+        // Dying in a time stop with a potion held puts the potion back and lets time go on.
+        var potion = Host.Window<PotionBagSlotWindow>("Potion");
+        potion.AddItem(InfoMap.Instance.GetPotion(102));
+        host.Do("wait 1.5", "begindrag WandButton", "enter Points/Start", "enter Points/Node1", "enter Points/Node2", "enter Points/Node3", "enddrag WandButton", "frames 2");
+        host.Do("click PotionButton", "wait 0.5", "begindrag Potion/Slot0/Item", "key X", "enddrag Potion/Slot0/Item");
+        Assert.Equal("Slot0", potion.itemList[0].transform.parent.name);
+        host.Output();
+        host.Do("wait 3.3");
+        Assert.Contains("Resume time With Command", host.Output());
     }
 
     [Fact]
@@ -142,6 +154,8 @@ public class LifeTests
         DataManager.Instance.Load();
         Assert.Empty(DataManager.Instance.UserData.ClueData);
         Assert.Empty(DataManager.Instance.GetItemPotionArray());
+        // The shorter save leaves nothing of the longer one behind.
+        Assert.Equal(MessagePack.MessagePackSerializer.Serialize(DataManager.Instance.UserData), File.ReadAllBytes(Path.Combine(host.DataPath, "save.bin")));
     }
 
     [Fact]

@@ -25,6 +25,12 @@ namespace DordeNex.MVCS
             updateMinTimeSignal.AddListener(UpdateMins);
         }
 
+        public override void OnRemove()
+        {
+            resetRoomSignal.RemoveListener(ResetRoom);
+            updateMinTimeSignal.RemoveListener(UpdateMins);
+        }
+
         public override void OnEnabled()
         {
             base.OnEnabled();

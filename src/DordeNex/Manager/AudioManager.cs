@@ -129,6 +129,7 @@ namespace DordeNex.Manager
                         if(now.Value.GetComponent<AudioSource>() == null)
                         {
                             effects.Remove(audioName);
+                            break;
                         }
                         else
                         {

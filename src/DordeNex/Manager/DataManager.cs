@@ -84,7 +84,7 @@ namespace DordeNex.Manager
         {
             var bytes = MessagePackSerializer.Serialize(UserData);
             var savePath = Application.persistentDataPath + "/save.bin";
-            var file = File.Open(savePath, FileMode.OpenOrCreate);
+            var file = File.Open(savePath, FileMode.Create);
             using (var bw = new BinaryWriter(file))
             {
                 try
