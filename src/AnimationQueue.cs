@@ -33,18 +33,18 @@ public class AnimationQueue
 
   public void AddAnim(params string[] animationNames)//params在多个参数的最后一个使用，传入时候传入一个数组，并不一定是string[]，例如object会把传递过来的所有参数变成一个数组（但是情况太多暂时点到为止）
   {
-    bool flag = false;
+    bool wasEmpty = false;
     // Only an empty queue starts playback here; otherwise the running coroutine picks up the new
     // names.
     if (animQueue.Count <= 0)
     {
-      flag = true;
+      wasEmpty = true;
     }
     for (int i = 0; i < animationNames.GetLength(0); i++)
     {
       animQueue.Enqueue(animationNames[i]);
     }
-    if (flag)
+    if (wasEmpty)
     {
       Play();
     }

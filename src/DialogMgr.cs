@@ -31,19 +31,19 @@ public class DialogMgr : MonoBehaviour
         if (dialogList == null) dialogList = new Dictionary<Transform, Dialog>();
         if (!dialogList.ContainsKey(obj))
         {
-            var diall = Instantiate(dialogPrefab, Vector3.zero,Quaternion.identity).GetComponent<Dialog>();
-            if (diall == null)
+            var dialog = Instantiate(dialogPrefab, Vector3.zero,Quaternion.identity).GetComponent<Dialog>();
+            if (dialog == null)
             {
                 Debug.LogWarning("对话框生成失败");
                 return;
             }
             else
             {
-                diall.name = "Dialog:" + obj.name;
-                dialogList.Add(obj, diall);
-                diall.recycleFolder = recycleFolder;
-                diall.showFolder = isWorld ? worldFolder : cameraFolder;
-                diall.Init(obj, offset, isWorld);
+                dialog.name = "Dialog:" + obj.name;
+                dialogList.Add(obj, dialog);
+                dialog.recycleFolder = recycleFolder;
+                dialog.showFolder = isWorld ? worldFolder : cameraFolder;
+                dialog.Init(obj, offset, isWorld);
             }
         }
     }

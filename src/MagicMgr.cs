@@ -74,7 +74,7 @@ public class MagicMgr : WindowBase
             return;
         }
 
-        float angle, times = nodeScale;
+        float angle;
         Vector2 pos;
         Vector2 delta = new Vector2(final.anchoredPosition.x - depart.anchoredPosition.x,
             final.anchoredPosition.y - depart.anchoredPosition.y);
@@ -85,12 +85,12 @@ public class MagicMgr : WindowBase
         // final.
         angle = Mathf.Rad2Deg * Mathf.Atan2((final.position.x - depart.position.x),
             (final.position.y - depart.position.y));
-        GameObject tmp = GameObject.Instantiate(linkPrefab, pos, Quaternion.Euler(0, 0, -angle));
-        tmp.transform.SetParent(pathFolder);
-        RectTransform rectTmp = tmp.GetComponent<RectTransform>();
-        rectTmp.anchoredPosition = pos;
-        rectTmp.sizeDelta = new Vector2(rectTmp.sizeDelta.x, distance);
-        tmp.transform.localScale = new Vector3(times, tmp.transform.localScale.y, tmp.transform.localScale.z);
+        GameObject link = GameObject.Instantiate(linkPrefab, pos, Quaternion.Euler(0, 0, -angle));
+        link.transform.SetParent(pathFolder);
+        RectTransform linkRect = link.GetComponent<RectTransform>();
+        linkRect.anchoredPosition = pos;
+        linkRect.sizeDelta = new Vector2(linkRect.sizeDelta.x, distance);
+        link.transform.localScale = new Vector3(nodeScale, link.transform.localScale.y, link.transform.localScale.z);
     }
 
     /// <summary>
@@ -135,10 +135,10 @@ public class MagicMgr : WindowBase
     /// </summary>
     public void OverDraw()
     {
-        MagicInfo tmp = isStart ? MatchPath() : null;
-        if (tmp != null)
+        MagicInfo magic = isStart ? MatchPath() : null;
+        if (magic != null)
         {
-            UseTheMagic(tmp);
+            UseTheMagic(magic);
         }
         else if (isStart)
         {

@@ -18,16 +18,16 @@ public class P_Clue : PageBase
     {
         if (base.Unlock(i))
         {
-            bool flag = true;
+            bool allUnlocked = true;
             for (int j = 0; j < notes.Count; j++)
             {
                 if (notes[j].locked)
                 {
-                    flag = false;
+                    allUnlocked = false;
                     break;
                 }
             }
-            if (flag)
+            if (allUnlocked)
             {
                 // The restart count is passed, not the clue index, so the line can depend on the
                 // run.

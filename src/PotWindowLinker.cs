@@ -6,13 +6,13 @@ using UnityEngine.UI;
 /// </summary>
 public class PotWindowLinker : MonoBehaviour
 {
-    bool flag;
+    bool linked;
     /// <summary>
-    /// flag is never set here, so the armature is assigned to the Refine window every frame.
+    /// linked is never set here, so the armature is assigned to the Refine window every frame.
     /// </summary>
     void Update()
     {
-        if (!flag)
+        if (!linked)
         {
             WindowsManager.WM.windowList["Refine"].GetComponent<RefineWindow>().armature = GetComponent<UnityArmatureComponent>();
         }

@@ -83,15 +83,15 @@ public class RoomBase : MonoBehaviour
         for (int i = 0; i < doorList.Count; i++)
         {
             doorList[i].curRoom = this;
-            HidingDoorInteract tmp1 = doorList[i].GetComponent<HidingDoorInteract>();
-            if (tmp1 != null)
+            HidingDoorInteract hidingDoor = doorList[i].GetComponent<HidingDoorInteract>();
+            if (hidingDoor != null)
             {
-                tmp1.showTheDoor = false;
+                hidingDoor.showTheDoor = false;
             }
-            LockedDoor tmp2 = doorList[i].GetComponent<LockedDoor>();
-            if (tmp2 != null)
+            LockedDoor lockedDoor = doorList[i].GetComponent<LockedDoor>();
+            if (lockedDoor != null)
             {
-                tmp2.isLock = true;
+                lockedDoor.isLock = true;
             }
         }
 

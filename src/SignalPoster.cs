@@ -34,7 +34,7 @@ public class SignalPoster : MonoBehaviour
     {
         // Each signal starts with an empty handler so += always has a delegate and Invoke never
         // hits null.
-        void tmp() { }
+        void empty() { }
         if (signalList == null)
         {
             signalList = new Dictionary<string, UnityAction>();
@@ -43,7 +43,7 @@ public class SignalPoster : MonoBehaviour
         {
             return;
         }
-        signalList.Add(signalName, tmp);
+        signalList.Add(signalName, empty);
     }
 
     /// <summary>

@@ -138,16 +138,16 @@ public class SlotWindow : WindowBase
     {
       return;
     }
-    int num = 0;
+    int emptyCount = 0;
 
     for (int i = 0; i < itemList.Count; i++)
     {
       if (itemList[i].itemInfo == null)
       {
-        num++;
+        emptyCount++;
       }
     }
-    emptySlotNum = num;//把空余栏位赋值给emptySlotNum
+    emptySlotNum = emptyCount;//把空余栏位赋值给emptySlotNum
     SlotNumChanged();//呼叫自己派生的各个类的派生方法（虽然变化时不用变化也不影响）
 
   }

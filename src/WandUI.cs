@@ -92,16 +92,16 @@ public class WandUI : BottomUIBase, IBeginDragHandler, IDragHandler, IEndDragHan
             AudioManager.Instance.ResumeBGM();
         }
 
-        bool flag = false;
+        bool cleared = false;
         for(int i = 0; i < RoomMgr.Instance.buffList.Length; i++)
         {
             if (RoomMgr.Instance.buffList[i])
             {
                 RoomMgr.Instance.buffList[i] = false;
-                flag = true;
+                cleared = true;
             }
         }
-        if (flag)
+        if (cleared)
         {
             WM.windowList["FloatPrompt"].GetComponent<FloatPrompt>().Open($"效果已清除");
         }
