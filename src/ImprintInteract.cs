@@ -28,13 +28,13 @@ public class ImprintInteract : InteractBase
     {
         base.Start();
         //监听计时印记
-        SignalPoster.SP.AddListener("TimeImprint", Func);
+        SignalPoster.SP.AddListener("TimeImprint", OnTimeImprint);
     }
 
     /// <summary>
     /// Runs only while the hero is inside the trigger.
     /// </summary>
-    public void Func(){
+    public void OnTimeImprint(){
         if(isInArea){
             witch.Imprint();
         }

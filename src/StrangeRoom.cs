@@ -17,7 +17,7 @@ public class StrangeRoom : RoomBase
     protected override void Start()
     {
         base.Start();
-        Singleton<TimeManager>.Instance.UpdateMinSignal.AddListener(Func);
+        Singleton<TimeManager>.Instance.UpdateMinSignal.AddListener(MoveDoor);
     }
 
     public override void Init()
@@ -64,7 +64,7 @@ public class StrangeRoom : RoomBase
         ChangeDoor(doorPos_2[pos_index], exit);
     }
 
-    public void Func(int min)
+    public void MoveDoor(int min)
     {
         // Relocates on minutes 2 and 3, so the door can move twice.
         if (min == 2 || min == 3)

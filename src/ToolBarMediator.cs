@@ -10,6 +10,6 @@ public class ToolBarMediator : Mediator
 
     public override void OnRegister()
     {
-        view.rg();
+        view.RegisterButtons();
     }
 }

@@ -9,7 +9,7 @@ public class ToolBarView : View
     /// <summary>
     /// Each call adds another listener, so calling twice logs twice.
     /// </summary>
-    public void rg()
+    public void RegisterButtons()
     {
         for (int i = 0; i < BtnList.Count; i++)
         {
