@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Screen tint: buffs 0 and 2 force buffColor, else an open mask shows curColor, else it is hidden.
+/// Screen tint: the Sight and TimeStop buffs force buffColor, else an open mask shows curColor,
+/// else it is hidden.
 /// </summary>
 public class MaskMgr : MonoBehaviour
 {
@@ -76,12 +77,12 @@ public class MaskMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every frame and overrides SetMask colours while buff 0 or 2 is on.
+    /// Runs every frame and overrides SetMask colours while Sight or TimeStop is on.
     /// </summary>
     private void Update()
     {
-        if (RoomMgr.Instance.buffList[0] ||
-            RoomMgr.Instance.buffList[2])
+        if (RoomMgr.Instance.buffList[(int)RoomMgr.BuffType.Sight] ||
+            RoomMgr.Instance.buffList[(int)RoomMgr.BuffType.TimeStop])
         {
             isBuff = true;
             if (!image.enabled)

@@ -194,8 +194,7 @@ public class NPCInteract : InteractBase
         bool[] buffList = RoomMgr.Instance.buffList;
         switch(config.magic){
             case MagicState.TimeStop: {
-                // buffList slots: 0 sight, 1 mimicry, 2 time stop, 3 time imprint.
-                bool ret = buffList[2];
+                bool ret = buffList[(int)RoomMgr.BuffType.TimeStop];
                 if(!ret){
                     // Only a failed time-stop check shows a prompt.
                     WindowsManager.WM.windowList["FloatPrompt"].GetComponent<FloatPrompt>().Open("飞太快了，抓不住。");
@@ -203,7 +202,7 @@ public class NPCInteract : InteractBase
                 return ret;
             }
             case MagicState.TimeImprint:
-                return buffList[3];
+                return buffList[(int)RoomMgr.BuffType.TimeImprint];
         }
 
         return true;
@@ -216,7 +215,7 @@ public class NPCInteract : InteractBase
         bool ret = true;
         // Mimicry needs its buff and a matching hero form; Human needs only the buff.
         if(config.potion == PotionState.Mimicry){
-            ret = buffList[1];
+            ret = buffList[(int)RoomMgr.BuffType.Mimicry];
             if(!ret){
                 return false;
             }
@@ -232,7 +231,7 @@ public class NPCInteract : InteractBase
             }
         }
         else if(config.potion == PotionState.Sight){
-            ret = buffList[0];
+            ret = buffList[(int)RoomMgr.BuffType.Sight];
         }
         
        return ret;

@@ -327,7 +327,7 @@ public class PlayerCtrl : MonoBehaviour, ISignalReciver
     }
 
     /// <summary>
-    /// Returns to the witch after the duration, or earlier as soon as buffList[1] turns false.
+    /// Returns to the witch after the duration, or earlier as soon as the Mimicry buff turns off.
     /// </summary>
     IEnumerator FormIE(float duration)
     {
@@ -337,7 +337,7 @@ public class PlayerCtrl : MonoBehaviour, ISignalReciver
             // Waits a frame first, so the buff set by the same mimicry signal is on before it is read.
             yield return 0;
             t += Time.deltaTime;
-            if (!RoomMgr.Instance.buffList[1])
+            if (!RoomMgr.Instance.buffList[(int)RoomMgr.BuffType.Mimicry])
             {
                 break;
             }

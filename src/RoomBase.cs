@@ -22,12 +22,12 @@ public class RoomBase : MonoBehaviour
         if (sightGOList == null) return;
         for (int i = 0; i < sightGOList.Count; i++)
         {
-            // buffList[0] is BuffType.Sight; hidden objects track it every frame.
-            if (mgr.buffList[0] && !sightGOList[i].activeSelf)
+            // Hidden objects track the Sight buff every frame.
+            if (mgr.buffList[(int)RoomMgr.BuffType.Sight] && !sightGOList[i].activeSelf)
             {
                 sightGOList[i].SetActive(true);
             }
-            else if (!mgr.buffList[0] && sightGOList[i].activeSelf)
+            else if (!mgr.buffList[(int)RoomMgr.BuffType.Sight] && sightGOList[i].activeSelf)
             {
                 sightGOList[i].SetActive(false);
             }

@@ -64,8 +64,8 @@ public class WandUI : BottomUIBase, IBeginDragHandler, IDragHandler, IEndDragHan
             return;
         }
 
-        // Any form other than 0 blocks casting; initPos is then not recorded.
-        if (PlayerCtrl.Instance.curFormID != 0)
+        // Any form other than the witch blocks casting; initPos is then not recorded.
+        if (PlayerCtrl.Instance.curFormID != Form.Witch)
         {
             WindowsManager.WM.windowList["FloatPrompt"].GetComponent<FloatPrompt>().Open("变身状态无法施法");
             return;
