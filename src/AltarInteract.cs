@@ -24,9 +24,7 @@ public class AltarInteract : ItemInteract
             // The item is dispatched before the HP cost, so it is given even if the hero dies.
             GetItem.Dispatch(Type, ItemId);
             PlayerCtrl.Instance.curForm.animationQueue.Play("hurt", "idle");
-            if(!string.IsNullOrEmpty("受伤")){
-                Singleton<DordeNex.Manager.AudioManager>.Instance.PlayEffect("受伤", 0.5f);
-            }
+            Singleton<DordeNex.Manager.AudioManager>.Instance.PlayEffect("受伤", 0.5f);
             PlayerCtrl.Instance.AddLife(-subLife);
         }
     }

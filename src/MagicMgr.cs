@@ -120,10 +120,7 @@ public class MagicMgr : WindowBase
 
         if (toOpen)
         {
-            if (!string.IsNullOrEmpty("魔杖"))
-            {
-                AudioManager.Instance.PlayEffect("魔杖", 0.5f, false);
-            }
+            AudioManager.Instance.PlayEffect("魔杖", 0.5f, false);
             Init();
             MaskMgr.Instance.SetMask();
         }

@@ -41,10 +41,7 @@ public class MagicNode : MonoBehaviour, IPointerEnterHandler
             selected = true;
             // The node's sound is named by id+1, so node 0 plays "1".
             armature.animation.Play("B1_复制1", -1);
-            if (!string.IsNullOrEmpty((id + 1) + ""))
-            {
-                AudioManager.Instance.PlayEffect((id + 1) + "", 0.5f, false);
-            }
+            AudioManager.Instance.PlayEffect((id + 1) + "", 0.5f, false);
         }
     }
 }

@@ -12,10 +12,7 @@ public class MagicStart : MagicNode
         {
             mgr.StartDraw();
             armature.animation.Play("A2", -1);
-            if (!string.IsNullOrEmpty((id + 1) + ""))
-            {
-                AudioManager.Instance.PlayEffect((id + 1) + "", 0.5f, false);
-            }
+            AudioManager.Instance.PlayEffect((id + 1) + "", 0.5f, false);
         }
     }
 }

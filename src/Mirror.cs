@@ -33,9 +33,6 @@ public class Mirror : MonoBehaviour
 
     public void BrokenAudio()
     {
-        if (!string.IsNullOrEmpty("破碎"))
-        {
-            AudioManager.Instance.PlayEffect("破碎", 0.5f, false);
-        }
+        AudioManager.Instance.PlayEffect("破碎", 0.5f, false);
     }
 }

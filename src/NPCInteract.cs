@@ -405,9 +405,7 @@ public class NPCInteract : InteractBase
         if(talkGroup.GetType() == typeof(TalkForNPC)){
             int costHp = (talkGroup as TalkForNPC).costHp;
             if(costHp != 0){
-                if(!string.IsNullOrEmpty("受伤")){
-                    Singleton<DordeNex.Manager.AudioManager>.Instance.PlayEffect("受伤", 0.5f);
-                }
+                Singleton<DordeNex.Manager.AudioManager>.Instance.PlayEffect("受伤", 0.5f);
                 //重置当前表情动画
                 if(PlayerCtrl.Instance.curFormID == Form.Human){
                     PlayerCtrl.Instance.curForm.animationQueue.Play("hurt", "idle");

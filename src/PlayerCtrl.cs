@@ -276,8 +276,7 @@ public class PlayerCtrl : MonoBehaviour, ISignalReciver
     {
         SignalPoster.SP.AddListener("poison", () =>
         {
-            if (!string.IsNullOrEmpty("受伤"))
-                AudioManager.Instance.PlayEffect("受伤", 0.5f, false);
+            AudioManager.Instance.PlayEffect("受伤", 0.5f, false);
             if (curFormID == Form.Witch) { curForm.animationQueue.Play("hurt", "idle"); }
             // Poison costs 2 lives, clamped at 0.
             UpdateLife(Mathf.Max(0, life - 2));

@@ -78,7 +78,7 @@ public class PotionSlotItem : SlotItemBase
         if (!WindowsManager.WM.ctrlAllow) return;
         // The sound plays only when the slot holds something, even though UseItem can still refuse
         // an unusable item.
-        if (itemInfo != null && !string.IsNullOrEmpty("使用药剂")) AudioManager.Instance.PlayEffect("使用药剂", 0.5f);
+        if (itemInfo != null) AudioManager.Instance.PlayEffect("使用药剂", 0.5f);
         UseItem();
     }
 }

@@ -57,7 +57,7 @@ public class RoomBase : MonoBehaviour
     /// </summary>
     IEnumerator TalkIE()
     {
-        WindowsManager.WM.windowList[$"Dialog"].GetComponent<NoteBookDialog>().ClearTalk();
+        WindowsManager.WM.windowList["Dialog"].GetComponent<NoteBookDialog>().ClearTalk();
         yield return new WaitForSeconds(2);
         Talker.Instance.SetTrigger(TalkTrigger.IntoRoomFirst, id);
     }
@@ -65,7 +65,7 @@ public class RoomBase : MonoBehaviour
     public virtual void End()
     {
         isActive = false;
-        WindowsManager.WM.windowList[$"Dialog"].GetComponent<NoteBookDialog>().ClearTalk();
+        WindowsManager.WM.windowList["Dialog"].GetComponent<NoteBookDialog>().ClearTalk();
     }
 
     public virtual void GameInit()

@@ -103,11 +103,11 @@ public class WandUI : BottomUIBase, IBeginDragHandler, IDragHandler, IEndDragHan
         }
         if (cleared)
         {
-            WM.windowList["FloatPrompt"].GetComponent<FloatPrompt>().Open($"效果已清除");
+            WM.windowList["FloatPrompt"].GetComponent<FloatPrompt>().Open("效果已清除");
         }
         else
         {
-            WM.windowList["FloatPrompt"].GetComponent<FloatPrompt>().Open($"拖动施法");
+            WM.windowList["FloatPrompt"].GetComponent<FloatPrompt>().Open("拖动施法");
 
         }
     }
