@@ -2,8 +2,8 @@ using UnityEngine;
 using DragonBones;
 
 /// <summary>
-/// The class is named Witch though the file is UWitch.cs; Unity needs these to match for this
-/// MonoBehaviour to attach.
+/// The human form. Walking and running share the "walk" clip; death plays "dead" and stops
+/// there.
 /// </summary>
 public class Witch : PlayerBase
 {
