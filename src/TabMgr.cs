@@ -19,10 +19,10 @@ public class TabMgr : MonoBehaviour
         // This must sit directly under the NoteBookWindow. Only direct children that have a
         // TabCtrl become tabs.
         mainWindow = transform.parent.GetComponent<NoteBookWindow>();
-        for (int i = transform.childCount, j = 0; j < i; j++)
+        for (int i = 0; i < transform.childCount; i++)
         {
             TabCtrl tabCtrl;
-            if ((tabCtrl = transform.GetChild(j).GetComponent<TabCtrl>()) != null)
+            if ((tabCtrl = transform.GetChild(i).GetComponent<TabCtrl>()) != null)
             {
                 tabs.Add(tabCtrl);
             }

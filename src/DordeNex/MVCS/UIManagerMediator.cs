@@ -45,16 +45,16 @@ namespace DordeNex.MVCS
 
         void ShowTextDialog(TextDialogData data)
         {
-            var TextDialog = view.TextDialog.GetComponent<TextDialog>();
+            var textDialog = view.TextDialog.GetComponent<TextDialog>();
             var follow = view.TextDialog.GetComponent<Follow>();
             // A manual line always interrupts an automatic one.
-            if (TextDialog.IsAutoTalk && !data.IsAuto)
+            if (textDialog.IsAutoTalk && !data.IsAuto)
             {
-                TextDialog.ForceHide();
+                textDialog.ForceHide();
             }
             // While a dialog plays, automatic lines are dropped and a repeat from the same speaker
             // is ignored; a manual line from another speaker replaces it.
-            if (TextDialog.IsPlaying)
+            if (textDialog.IsPlaying)
             {
                 if (data.IsAuto)
                     return;
@@ -66,13 +66,13 @@ namespace DordeNex.MVCS
             follow.Init(data.follow, data.OffsetY);
             talkReward = data.reward;
             // Only a reward with a non-empty RewardId gets a callback.
-            TextDialog.Show(data, data.reward == null || string.IsNullOrEmpty(data.reward.RewardId) ? null : GetTalkReward);
+            textDialog.Show(data, data.reward == null || string.IsNullOrEmpty(data.reward.RewardId) ? null : GetTalkReward);
         }
 
         void ForceHideTextDialog()
         {
-            var TextDialog = view.TextDialog.GetComponent<TextDialog>();
-            TextDialog.ForceHide();
+            var textDialog = view.TextDialog.GetComponent<TextDialog>();
+            textDialog.ForceHide();
         }
 
         void GetTalkReward()
